@@ -109,6 +109,7 @@ public class SheepBehaviour : MonoBehaviour {
             Audio.clip = GroundThump;
             Audio.Play();
             Tree = true;
+            Grounded = true;
             MovementScript.MoveSpeed = 0;
             MovementScript.SheepDecendSpeed = 0;
             MovementScript.StopCameraMovement = true;           
