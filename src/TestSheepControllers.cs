@@ -152,6 +152,7 @@ public class TestSheepControllers : MonoBehaviour
         }
         else if (Ground.transform.position.x  <GroundStartPosition.x - DistanceFromStartMinusX)
         {
+            GeneratePlusXRow(DistanceFromStartMinusX, zRowPlusXAxisPlacing);
         }
 
 
