@@ -32,7 +32,7 @@ public class Movement : MonoBehaviour {
         Ground.transform.position += Sheep.transform.forward * -MoveSpeed * Time.deltaTime;
         
         //Moves sheep towards the Ground
-        Sheep.transform.position +=new Vector3(Sheep.transform.position.x, -SheepDecendSpeed * Time.deltaTime, Sheep.transform.position.z);
+        Sheep.transform.position +=new Vector3(0, -SheepDecendSpeed * Time.deltaTime, 0);
 
         //Camera angle restriction
         if (StopCameraMovement == false)

@@ -131,9 +131,9 @@ public class TestSheepControllers : MonoBehaviour
                     // diagonal row behind is shifted 40 further sideways unless clamped.
                     DistanceFromStartPlusZ += 20;
 
-                    // Same clamp as the forward case: the sideways offset is held to at most
-                    // ZRowPlusPlazing.
-                    if (ZRowPlusPlazing > DistanceFromStartPlusZ)
+                    // The sideways offset is held to at most ZRowPlusPlazing, so each row behind
+                    // is shifted 20 further sideways, with the sheep.
+                    if (DistanceFromStartPlusZ > ZRowPlusPlazing)
                     {
                         int Subtraction = Mathf.Abs(DistanceFromStartPlusZ - ZRowPlusPlazing);
                         DistanceFromStartPlusZ -= Subtraction;

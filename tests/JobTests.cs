@@ -60,10 +60,12 @@ public class JobTests
     {
         var game = new Game("TestScene");
         Run(game, "frames 1");
-        Vector3 ground = T("Ground").position, sheep = T("Sheep").position;
+        T("Sheep").position = new Vector3(2, 30, 3);
+        Vector3 ground = T("Ground").position;
         Run(game, "frames 10");
         Assert.True(T("Ground").position.z < ground.z && Math.Abs(T("Ground").position.x - ground.x) < 0.001f);
-        Assert.True(T("Sheep").position.y < sheep.y);
+        Assert.True(T("Sheep").position.y < 30);
+        Assert.Equal((2f, 3f), (T("Sheep").position.x, T("Sheep").position.z));
 
         Run(game, "mouse 3 1", "frames 30", "mouse 0 0");
         Assert.Equal(90, T("Sheep").eulerAngles.y, 0.01f);
@@ -170,6 +172,15 @@ public class JobTests
             Assert.Single(added.Select(t => t.position.x).Distinct());
             Assert.Equal(5, added.Select(t => t.position.z).Distinct().Count());
         }
+
+        // Facing 140 degrees, each row behind is shifted sideways with the sheep, not away from it.
+        game = new Game("TestGround");
+        ground = T("Ground");
+        Run(game, "frames 1");
+        T("Sheep").eulerAngles = new Vector3(0, 140, 0);
+        Run(game, "frames 400");
+        var back = Children(ground).GroupBy(t => t.localPosition.z).MinBy(row => row.Key);
+        Assert.InRange(T("Sheep").position.x - ground.position.x, back.Min(t => t.localPosition.x), back.Max(t => t.localPosition.x));
     }
 
     [Fact]
