@@ -43,7 +43,7 @@ public class TestSheepControllers : MonoBehaviour
     //Used for checking on which Z position the blocks shoul be placed
     private int ZRowXPlacing;
     private int ZRowPlacing;
-    private int ZRowPlusPlazing;
+    private int ZRowPlusPlacing;
 
     //What Z position the MinusX blocks should be placed
     private int zRowPlusXAxisPlacing;
@@ -117,7 +117,7 @@ public class TestSheepControllers : MonoBehaviour
 
 
         }
-        else if (Ground.transform.position.z > GroundStartPosition.z + ZRowPlusPlazing)
+        else if (Ground.transform.position.z > GroundStartPosition.z + ZRowPlusPlacing)
         {
             Debug.Log(Sheep.transform.eulerAngles.y);
 
@@ -131,22 +131,22 @@ public class TestSheepControllers : MonoBehaviour
                     // diagonal row behind is shifted 40 further sideways unless clamped.
                     DistanceFromStartPlusZ += 20;
 
-                    // The sideways offset is held to at most ZRowPlusPlazing, so each row behind
+                    // The sideways offset is held to at most ZRowPlusPlacing, so each row behind
                     // is shifted 20 further sideways, with the sheep.
-                    if (DistanceFromStartPlusZ > ZRowPlusPlazing)
+                    if (DistanceFromStartPlusZ > ZRowPlusPlacing)
                     {
-                        int Subtraction = Mathf.Abs(DistanceFromStartPlusZ - ZRowPlusPlazing);
+                        int Subtraction = Mathf.Abs(DistanceFromStartPlusZ - ZRowPlusPlacing);
                         DistanceFromStartPlusZ -= Subtraction;
                     }
-                    GeneratePlusZRow(ZRowPlusPlazing, DistanceFromStartPlusZ);
+                    GeneratePlusZRow(ZRowPlusPlacing, DistanceFromStartPlusZ);
                     DistanceFromStartPlusZ += 20;
-                    ZRowPlusPlazing += 20;
+                    ZRowPlusPlacing += 20;
                 }
             }
             else
             {
-                GeneratePlusZRow(ZRowPlusPlazing, DistanceFromStartPlusZ);
-                ZRowPlusPlazing += 20;
+                GeneratePlusZRow(ZRowPlusPlacing, DistanceFromStartPlusZ);
+                ZRowPlusPlacing += 20;
             }
 
         }
