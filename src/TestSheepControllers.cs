@@ -75,8 +75,8 @@ public class TestSheepControllers : MonoBehaviour
         //MinusX is the part of the ground to our left
         if (Ground.transform.position.z < GroundStartPosition.z - ZRowXPlacing)
         {
-            // Grows by 20 on every forward row, even when the sheep is not turned, so it can run
-            // ahead of ZRowPlacing until the diagonal branch clamps it back.
+            // Grows by 20 on every forward row, even when the sheep is not turned, so the side
+            // column below stays level with the sheep's row.
             DistanceFromStartMinusX += 20;
 
             float SheepsRotation = Sheep.transform.eulerAngles.y;
@@ -88,8 +88,8 @@ public class TestSheepControllers : MonoBehaviour
             {
                 Debug.Log(SheepsRotation);
 
-                // Clamps the sideways offset down to ZRowPlacing, e.g. 80 against 40 gives
-                // Subtraction 40 and leaves 40.
+                // Not taken: the offset has just grown by 20, and ZRowPlacing, which grows only on
+                // diagonal rows, never exceeds it.
                 if (ZRowPlacing > DistanceFromStartMinusX)
                 {
                     int Subtraction = Mathf.Abs(DistanceFromStartMinusX - ZRowPlacing);
@@ -99,7 +99,7 @@ public class TestSheepControllers : MonoBehaviour
                 // In the diagonal case the forward row is shifted sideways by
                 // DistanceFromStartMinusZ, which starts at 20 and rises 20 per diagonal row.
                 GenerateMinusZRow(ZRowXPlacing, DistanceFromStartMinusZ);
-                // The extra side row sits one step behind the clamped offset, hence the minus 20.
+                // The extra side row sits one step behind the sideways offset, hence the minus 20.
                 GenerateMinusXRow(DistanceFromStartMinusZ, DistanceFromStartMinusX - 20);
                 ZRowPlacing += 20;
                 DistanceFromStartMinusZ += 20;
