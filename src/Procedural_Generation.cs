@@ -78,7 +78,6 @@ public class Procedural_Generation : MonoBehaviour {
                     // appears.
                     if (BarnSpawnDelayed != BarnSpawnDelay)
                     {
-                        WhichTileToGenerate = 4;
                         WhichTileToGenerate = Random.Range(1, proceduralGenerationTiles.Count - 1);
                         if (WhichTileToGenerate == 5)
                         {
